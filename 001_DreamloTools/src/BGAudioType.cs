@@ -1,0 +1,2 @@
+using UnityEngine;
+enum BGAudioType { BGA, BGB }

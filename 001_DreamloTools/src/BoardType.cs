@@ -1,0 +1,4 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+enum BoardType { Main, Others }
