@@ -292,7 +292,7 @@ namespace TelroDex
             Vector3 uppos = new Vector3(position.x, 0, position.y);
             Vector3 upcenter = new Vector3(center.x, 0, center.y);
             Vector3 dir = uppos - upcenter;
-            Vector3 axend = Vector3.forward * axis;
+            Vector3 axend = Vector3.up * axis;
             Quaternion q = Quaternion.AngleAxis(angle, axend);
             Vector3 des = q * dir;
             return center + new Vector2(des.x, des.z);
