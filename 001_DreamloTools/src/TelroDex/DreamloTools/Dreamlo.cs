@@ -7,7 +7,7 @@ namespace TelroDex.DreamloTools
 {
     public class Dreamlo
     {
-        private const string webpath = "https://www.dreamlo.com/lb/";
+        private static string webpath => System.Environment.GetEnvironmentVariable("DREAMLO_URL") ?? "https://www.dreamlo.com/lb/";
 
         /// <summary>
         /// 远程排行榜对象的密钥
