@@ -1,0 +1,78 @@
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Threading;
+using TelroDex.Events;
+using TelroDex.Networking;
+using Xunit;
+
+namespace TelroDex.Tests
+{
+    public class NetworkingTests
+    {
+        private static TcpListener Listen()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            return server;
+        }
+
+        private static ushort PortOf(TcpListener server)
+        {
+            return (ushort)((IPEndPoint)server.LocalEndpoint).Port;
+        }
+
+        [Fact]
+        public void ProcessorHandsAReceivedPackageToItsListener()
+        {
+            TcpListener server = Listen();
+            byte[] sent = Enumerable.Range(0, 1024).Select(i => (byte)i).ToArray();
+            byte[] received = null;
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            EventCenter.Inject<byte[]>("op", bytes =>
+            {
+                received = bytes;
+                done.Set();
+            });
+            new Processor("127.0.0.1", PortOf(server)).Connect(Marshal.SizeOf(typeof(NetPackage)));
+            using (TcpClient client = server.AcceptTcpClient())
+            {
+                byte[] package = Serializer.Serialize(new NetPackage(sent, "op"));
+                client.GetStream().Write(package, 0, package.Length);
+                Assert.True(done.Wait(5000));
+            }
+            server.Stop();
+            EventCenter.Outject("op");
+            Assert.Equal(sent, received);
+        }
+
+        [Fact]
+        public void NetworkerSendsAndEndsTheStreamOnDispose()
+        {
+            TcpListener server = Listen();
+            Networker networker = new Networker("127.0.0.1", PortOf(server), 16, bytes => { });
+            using (TcpClient client = server.AcceptTcpClient())
+            {
+                networker.Send(new byte[] { 1, 2, 3 });
+                byte[] buffer = new byte[3];
+                Stream stream = client.GetStream();
+                Assert.Equal(3, stream.Read(buffer, 0, 3));
+                Assert.Equal(new byte[] { 1, 2, 3 }, buffer);
+                networker.Dispose();
+                Assert.Equal(0, stream.Read(buffer, 0, 3));
+            }
+            server.Stop();
+        }
+
+        [Fact]
+        public void ConnectingWhereNothingListensThrowsXError01()
+        {
+            TcpListener server = Listen();
+            ushort port = PortOf(server);
+            server.Stop();
+            Assert.Same(Expections.XError01, Assert.ThrowsAny<System.Exception>(() => new Networker("127.0.0.1", port, 16, bytes => { })));
+        }
+    }
+}
