@@ -89,5 +89,37 @@ namespace TelroDex.Tests
             AssertNear(new Vector3(0, 0, 1), MathX.LocalToLocal(target, current, new Vector3(1, 0, -1)));
             AssertNear(new Vector3(15, 2, 6), MathX.ScreenToLocal(target, new Vector2(camera.pixelWidth / 2, camera.pixelHeight / 2), 5));
         }
+
+        [Fact]
+        public void QuickSortSortsDuplicatesAndCarriesThePairedList()
+        {
+            List<int> nums = new List<int> { 3, 1, 2, 3, 0, 1 };
+            List<string> names = new List<string> { "d", "b", "c", "d", "a", "b" };
+            MathX.QuickSort(nums, names);
+            Assert.Equal(new[] { 0, 1, 1, 2, 3, 3 }, nums);
+            Assert.Equal(new[] { "a", "b", "b", "c", "d", "d" }, names);
+
+            List<int> plain = new List<int> { 3, 1, 2 };
+            MathX.QuickSort(plain);
+            Assert.Equal(new[] { 1, 2, 3 }, plain);
+        }
+
+        [Fact]
+        public void AngleToAngleMovesIntoEachSection()
+        {
+            Assert.Equal(10f, MathX.AngleToAngle(370f, AngleSection.Section360), 3);
+            Assert.Equal(-90f, MathX.AngleToAngle(270f, AngleSection.Section180), 3);
+            Assert.Equal(-60f, MathX.AngleToAngle(120f, AngleSection.Section90), 3);
+            Assert.Equal(370f, MathX.AngleToAngle(370f, AngleSection.SectionAll), 3);
+        }
+
+        [Fact]
+        public void DirectionForGivesANegativeAngleToTheLeft()
+        {
+            Transform self = new GameObject("self").transform;
+            self.position = new Vector3(1, 0, 1);
+            self.rotation = Quaternion.AngleAxis(90, Vector3.up);
+            AssertNear(new Vector3(0, -90, 0), MathX.DirectionFor(self, new Vector3(1, 0, 3)));
+        }
     }
 }

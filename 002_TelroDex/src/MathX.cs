@@ -152,14 +152,14 @@ namespace TelroDex
         /// </summary>
         public static void QuickSort(List<int> nums)
         {
-            QuickSortBase<byte>(nums, 0, 0);
+            QuickSortBase<byte>(nums, 0, nums.Count - 1);
         }
         /// <summary>
         /// 快速排序，会把交换另外一组数据
         /// </summary>
         public static void QuickSort<T>(List<int> nums, List<T> nums2 = null)
         {
-            QuickSortBase<T>(nums, 0, 0, nums2);
+            QuickSortBase<T>(nums, 0, nums.Count - 1, nums2);
         }
 
         private static void QuickSortBase<T>(List<int> nums, int left, int right, List<T> nums2 = null)
@@ -198,7 +198,7 @@ namespace TelroDex
         public static float AngleToAngle(float angle, AngleSection asi = AngleSection.Section360)
         {
             AngleSection n = AngleSection.SectionAll;
-            float reAngle = 0;
+            float reAngle = angle;
             if (n != asi)
             {
                 int intAngle = (int)angle;
@@ -208,7 +208,7 @@ namespace TelroDex
 
                 n = AngleSection.Section360;
             }
-            else if (n != asi)
+            if (n != asi)
             {
                 if (reAngle > 180)
                     reAngle -= 360;
@@ -216,7 +216,7 @@ namespace TelroDex
                     reAngle += 360;
                 n = AngleSection.Section180;
             }
-            else if (n != asi)
+            if (n != asi)
             {
                 if (reAngle > 90)
                     reAngle -= 180;
