@@ -94,13 +94,19 @@ namespace TelroDex.Tests
         }
 
         [Fact]
-        public void TextUpAndFadeRaisesAndFadesTheText()
+        public void TextUpAndFadeRaisesAndFadesTheTextButNotWithoutTime()
         {
             GameObject label = new GameObject("label");
             RectTransform rect = label.AddComponent<RectTransform>();
             Text text = label.AddComponent<Text>();
             text.color = new Color(1, 1, 1, 1);
             Engine.PlayFrame(0.25f);
+            string error = CaptureError(() => text.TextUpAndFade(0, 2f));
+            Engine.PlayFrame(0.25f);
+            Assert.Contains("Distance and time must be greater than 0", error);
+            Assert.Equal(1, text.color.a);
+            Assert.Equal(0, rect.anchoredPosition3D.y);
+
             text.TextUpAndFade(1f, 2f);
             Engine.PlayFrame(0.25f);
             Assert.Equal(0.75f, text.color.a);
@@ -108,20 +114,6 @@ namespace TelroDex.Tests
             PlayAll(0.25f);
             Assert.True(text.color.a <= 0);
             Assert.True(rect.anchoredPosition3D.y >= 2);
-        }
-
-        [Fact]
-        public void TextUpAndFadeWithoutTimeLogsAndDoesNothing()
-        {
-            GameObject label = new GameObject("label");
-            RectTransform rect = label.AddComponent<RectTransform>();
-            Text text = label.AddComponent<Text>();
-            text.color = new Color(1, 1, 1, 1);
-            string error = CaptureError(() => text.TextUpAndFade(0, 2f));
-            PlayAll(0.25f);
-            Assert.Contains("Distance and time must be greater than 0", error);
-            Assert.Equal(1, text.color.a);
-            Assert.Equal(0, rect.anchoredPosition3D.y);
         }
     }
 }
