@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using TelroDex.DreamloTools;
 using UnityEngine;
@@ -22,9 +21,8 @@ namespace TelroDex.Tests
 
             public LeaderboardService()
             {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                TcpListener probe = Listen();
+                int port = PortOf(probe);
                 probe.Stop();
                 string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LeaderboardServer.exe");
                 server = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {port} YOUR_PUBLIC_CODE YOUR_PRIVATE_CODE") { UseShellExecute = false, RedirectStandardOutput = true });

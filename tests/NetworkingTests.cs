@@ -1,29 +1,17 @@
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
 using TelroDex.Events;
 using TelroDex.Networking;
 using Xunit;
+using static TelroDex.Tests.Support;
 
 namespace TelroDex.Tests
 {
     public class NetworkingTests
     {
-        private static TcpListener Listen()
-        {
-            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
-            server.Start();
-            return server;
-        }
-
-        private static ushort PortOf(TcpListener server)
-        {
-            return (ushort)((IPEndPoint)server.LocalEndpoint).Port;
-        }
-
         [Fact]
         public void ProcessorHandsAReceivedPackageToItsListener()
         {

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +19,21 @@ namespace TelroDex.Tests
         {
             while (Engine.HasCoroutines)
                 Engine.PlayFrame(deltaTime);
+        }
+
+        /// <summary>
+        /// A TCP server listening on a free loopback port
+        /// </summary>
+        public static TcpListener Listen()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            return server;
+        }
+
+        public static ushort PortOf(TcpListener server)
+        {
+            return (ushort)((IPEndPoint)server.LocalEndpoint).Port;
         }
 
         public static string CaptureOut(Action action)
