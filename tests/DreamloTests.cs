@@ -36,17 +36,17 @@ namespace TelroDex.Tests
             }
         }
 
-        private readonly Dreamlo dreamlo = Connect("YOUR_PRIVATE_CODE");
+        private readonly Dreamlo dreamlo = Connect("YOUR_PUBLIC_CODE", "YOUR_PRIVATE_CODE");
 
         public DreamloTests()
         {
             Assert.True(Send(done => dreamlo.SendClearRequest(done)));
         }
 
-        private static Dreamlo Connect(string privateCode)
+        private static Dreamlo Connect(string publicCode, string privateCode)
         {
             Dreamlo dreamlo = new Dreamlo();
-            dreamlo.Initialize(new GameObject("Dreamlo").AddComponent<MonoBehaviour>(), "YOUR_PUBLIC_CODE", privateCode);
+            dreamlo.Initialize(new GameObject("Dreamlo").AddComponent<MonoBehaviour>(), publicCode, privateCode);
             return dreamlo;
         }
 
@@ -119,13 +119,27 @@ namespace TelroDex.Tests
         }
 
         [Fact]
-        public void WrongPrivateCodeIsLoggedAndNotCalledBack()
+        public void FailedRequestsAreLoggedAndCalledBack()
         {
-            Dreamlo intruder = Connect("WRONG_CODE");
+            Dreamlo intruder = Connect("WRONG_CODE", "WRONG_CODE");
             bool? result = null;
             string error = CaptureError(() => result = Send(done => intruder.SendAddRequest(done, "eve", 1)));
             Assert.Contains("404", error);
-            Assert.Null(result);
+            Assert.False(result);
+
+            bool called = false;
+            List<PlayerData> board = new List<PlayerData>();
+            CaptureError(() =>
+            {
+                intruder.SendGetRequest(datas =>
+                {
+                    called = true;
+                    board = datas;
+                });
+                PlayAll(0.02f);
+            });
+            Assert.True(called);
+            Assert.Null(board);
         }
     }
 }

@@ -63,6 +63,7 @@ namespace TelroDex.DreamloTools
                         Debug.LogError("DreamloOperate:请求失败\n" + webRequest.error + "\n" + webRequest.downloadHandler.text);
                     else
                         Debug.LogError("DreamloCheck:请求失败\n" + webRequest.error + "\n" + webRequest.downloadHandler.text);
+                    if (action != null) action(false);
                 }        
                 else
                 {
@@ -89,6 +90,7 @@ namespace TelroDex.DreamloTools
                 if(webRequest.isHttpError || webRequest.isNetworkError)
                 {
                     Debug.LogError( "DreamlGet:请求失败\n" + webRequest.error+"\n"+webRequest.downloadHandler.text);
+                    if(action!=null)action(null);
                 }
                 else
                 {
@@ -161,7 +163,7 @@ namespace TelroDex.DreamloTools
         }
 
         /// <summary>
-        /// 向远程云请求拉取表格数据
+        /// 向远程云请求拉取表格数据（请求失败时回调收到null）
         /// </summary>
         public void SendGetRequest(DreamloGetCallback action)
         {
