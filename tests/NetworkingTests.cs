@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -51,6 +52,27 @@ namespace TelroDex.Tests
                 networker.Dispose();
                 Assert.Equal(0, stream.Read(buffer, 0, 3));
             }
+            server.Stop();
+        }
+
+        [Fact]
+        public void NetworkerHandsOnWholePackagesHoweverTheyArrive()
+        {
+            TcpListener server = Listen();
+            BlockingCollection<byte[]> packages = new BlockingCollection<byte[]>();
+            Networker networker = new Networker("127.0.0.1", PortOf(server), 4, packages.Add);
+            using (TcpClient client = server.AcceptTcpClient())
+            {
+                Stream stream = client.GetStream();
+                stream.Write(new byte[] { 1, 2 }, 0, 2);
+                Thread.Sleep(200);
+                stream.Write(new byte[] { 3, 4, 5, 6, 7, 8 }, 0, 6);
+                Assert.True(packages.TryTake(out byte[] first, 5000));
+                Assert.True(packages.TryTake(out byte[] second, 5000));
+                Assert.Equal(new byte[] { 1, 2, 3, 4 }, first);
+                Assert.Equal(new byte[] { 5, 6, 7, 8 }, second);
+            }
+            networker.Dispose();
             server.Stop();
         }
 

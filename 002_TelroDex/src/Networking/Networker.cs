@@ -37,6 +37,7 @@ namespace TelroDex.Networking
             }
             catch
             {
+                if (socket != null) socket.Close();
                 throw Expections.XError01;
             }
 
@@ -60,11 +61,21 @@ namespace TelroDex.Networking
                 try
                 {
                     byte[] bytesBuffer = new byte[size];
-                    if (socket.Receive(bytesBuffer) == 0)
+                    int received = 0;
+                    while (received < size)
                     {
-                        break;
+                        int count = socket.Receive(bytesBuffer, received, size - received, SocketFlags.None);
+                        if (count == 0)
+                        {
+                            return;
+                        }
+                        received += count;
                     }
                     callback(bytesBuffer);
+                }
+                catch (SocketException)
+                {
+                    break;
                 }
                 catch { }
             }
@@ -94,10 +105,11 @@ namespace TelroDex.Networking
             {
                 return;
             }
-            //如果已关闭的socket客户端执行close操作，此时会抛出错误。因此，为了稳妥起见，需要进行一次判断。
-            //此时应当断开连接
+            //如果未连接的socket客户端执行Shutdown操作，此时会抛出错误。因此，为了稳妥起见，需要进行一次判断。
+            //此时只释放socket
             if (!socket.Connected)
             {
+                socket.Close();
                 return;
             }
             //向所有客户端发送通知
