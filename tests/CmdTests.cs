@@ -1,5 +1,6 @@
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using SelvaVan;
 using Xunit;
 
@@ -13,6 +14,14 @@ namespace TelroDex.Tests
             Cmd cmd = new Cmd();
             Assert.Equal("hi", cmd.RunCmd("echo hi").Trim());
             Assert.Equal("again", cmd.RunCmd("echo again").Trim());
+        }
+
+        [Fact]
+        public async Task RunCmdReturnsWhenTheCommandWritesMuchToItsErrors()
+        {
+            Task<string> run = Task.Run(() => new Cmd().RunCmd("head -c 200000 /dev/zero >&2; echo done"));
+            Assert.Same(run, await Task.WhenAny(run, Task.Delay(10000)));
+            Assert.Equal("done", (await run).Trim());
         }
 
         [Fact]

@@ -31,6 +31,7 @@ namespace SelvaVan
 
 
             proc.Start();//Protocess 시작
+            proc.StandardError.ReadToEndAsync();//오류 출력 버리기
             proc.StandardInput.WriteLine(cmd);//명령입력
             proc.StandardInput.WriteLine("exit");//cmd 종료
             string result = proc.StandardOutput.ReadToEnd();//결과 전송
