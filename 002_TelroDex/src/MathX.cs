@@ -74,6 +74,7 @@ namespace TelroDex
         public static ulong Combine(int n, int k)
         {
             ulong[] dp = new ulong[n + 1];
+            dp[0] = 1;
             for (int i = 1; i <= n; i++)
             {
                 dp[i] = 1;

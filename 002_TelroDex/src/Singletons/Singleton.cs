@@ -19,7 +19,8 @@ namespace TelroDex.Singletons
                 {
                     lock (S_objectlock)
                     {
-                        S_Singleton = default(T) != null ? default(T) : new T();
+                        if (S_Singleton == null)
+                            S_Singleton = default(T) != null ? default(T) : new T();
                     }
                 }
                 return S_Singleton;
