@@ -10,7 +10,7 @@ namespace TelroDex.Events
     {
         static Dictionary<string, Delegate> pool = new Dictionary<string, Delegate>();
 
-        #region ע??????
+        #region Inject
         public static void Inject(string tag, MSG events)
         {
             if (!pool.ContainsKey(tag))
@@ -47,7 +47,7 @@ namespace TelroDex.Events
                 pool[tag] = (pool[tag] as MSG<T, K, W, G>) + events;
         }
         #endregion
-        #region ???委???
+        #region Outject
         public static void Outject()
         {
             foreach (string i in new List<string>(pool.Keys))
@@ -107,7 +107,7 @@ namespace TelroDex.Events
                 pool.Remove(tag);
         }
         #endregion
-        #region ?????
+        #region Invoke
         public static void Invoke(string tag)
         {
             if (!pool.ContainsKey(tag)) return;
@@ -139,7 +139,7 @@ namespace TelroDex.Events
             (pool[tag] as MSG<T, K, W, G>).Invoke(arg1, arg2, arg3, arg4);
         }
         #endregion
-        #region ???
+        #region DelayInvoke
         public static void DelayInvoke(Action action, float time, Action callback)
         {
             Instance.StartCoroutine(IEDelayInvoke(action, time, callback));
