@@ -20,7 +20,7 @@ namespace TelroDex.Singletons
                     lock (S_objectlock)
                     {
                         if (S_Singleton == null)
-                            S_Singleton = default(T) != null ? default(T) : new T();
+                            S_Singleton = new T();
                     }
                 }
                 return S_Singleton;
