@@ -22,7 +22,7 @@ namespace TelroDex.DreamloTools
         /// <summary>
         /// 挂载mono方法的对象
         /// </summary>
-        private MonoBehaviour monoType;
+        private MonoBehaviour monoBehaviour;
 
         private string publicCode
         {
@@ -44,9 +44,9 @@ namespace TelroDex.DreamloTools
         /// </summary>
         /// <param name="privateCode">排行榜管理权限的密钥</param>
         /// <param name="publicCode">从本地访问远程接口的密钥</param>
-        public void Initialize(MonoBehaviour monoType,string publicCode,string privateCode)
+        public void Initialize(MonoBehaviour monoBehaviour,string publicCode,string privateCode)
         {
-            this.monoType = monoType;
+            this.monoBehaviour = monoBehaviour;
             this.publicCode = publicCode;
             this.privateCode = privateCode;
         }
@@ -113,7 +113,7 @@ namespace TelroDex.DreamloTools
         {
             Debug.Log("DreamloAdd：请求开始,等待响应!");
             string url = webpath + privateCode + "/add/" + System.Uri.EscapeDataString(name ?? "") + "/" + score + "/" + seconds+"/" + System.Uri.EscapeDataString(text ?? "");
-            monoType.StartCoroutine(OperateRequest(url,action));
+            monoBehaviour.StartCoroutine(OperateRequest(url,action));
         }
         private void CheckRequestResult(string datas,DreamloAddCallback action)
         {
@@ -148,7 +148,7 @@ namespace TelroDex.DreamloTools
         {
             Debug.Log("DreamloDelete:请求开始,等待响应！");
             string url = webpath + privateCode + "/delete/" + System.Uri.EscapeDataString(name ?? "");
-            monoType.StartCoroutine(OperateRequest(url,action ));
+            monoBehaviour.StartCoroutine(OperateRequest(url,action ));
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace TelroDex.DreamloTools
         {
             Debug.Log("DreamloClear:请求开始,等待响应！");
             string url = webpath + privateCode + "/clear";
-            monoType.StartCoroutine(OperateRequest(url,action));
+            monoBehaviour.StartCoroutine(OperateRequest(url,action));
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace TelroDex.DreamloTools
         {
             Debug.Log("DreamGet:请求开始,等待响应！");
             string url = webpath + publicCode + "/json";
-            monoType.StartCoroutine(GetRequest(url,action));
+            monoBehaviour.StartCoroutine(GetRequest(url,action));
         }
 
         /// <summary>
@@ -181,15 +181,14 @@ namespace TelroDex.DreamloTools
         {
             Debug.Log("DreamCheck:请求开始,等待响应！");
             string url = webpath + publicCode + "/pipe-get/" + System.Uri.EscapeDataString(name ?? "");
-            monoType.StartCoroutine(OperateRequest(url, action, 1));
+            monoBehaviour.StartCoroutine(OperateRequest(url, action, 1));
         }
 
         private List<PlayerData> AJson(string jsonStr)
         {
             JsonData data = JsonMapper.ToObject(jsonStr);
-            JsonData entryArray1 = data["dreamlo"]["leaderboard"]["entry"];
-            var arrayList1 = JsonMapper.ToObject<List<PlayerData>>(entryArray1.ToJson());
-            return arrayList1;
+            JsonData entryArray = data["dreamlo"]["leaderboard"]["entry"];
+            return JsonMapper.ToObject<List<PlayerData>>(entryArray.ToJson());
         }
 
     }
