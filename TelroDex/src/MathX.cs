@@ -257,7 +257,7 @@ namespace TelroDex
         /// </summary>
         public static Vector2 AngleToVector(float angle)
         {
-            Vector3 vector3 = new Vector3(0, 1, 0);
+            Vector3 vector3 = Vector3.up;
             vector3 = Quaternion.AngleAxis(angle, -Vector3.forward) * vector3;
             return vector3;
         }
@@ -267,7 +267,7 @@ namespace TelroDex
         /// </summary>
         public static Vector3 AngleToVector(Vector3 angle)
         {
-            Vector3 vector3 = new Vector3(0, 0, 1);
+            Vector3 vector3 = Vector3.forward;
             vector3 = Quaternion.AngleAxis(angle.x, -Vector3.left) * vector3;
             vector3 = Quaternion.AngleAxis(angle.y, Vector3.up) * vector3;
             return vector3;
